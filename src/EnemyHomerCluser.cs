@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class EnemyHomerCluser : MonoBehaviour
+{
+    public Transform homer;
+
+    void OnDestroy()
+    {
+        Debug.Log(homer);
+        for (int i = 1; i < 7; i++)
+        {
+            Transform temp = Instantiate(homer, transform.position + Random.insideUnitSphere * 2, transform.rotation);
+        }
+    }
+
+}
