@@ -16,7 +16,7 @@ public class BulletGrenade : MonoBehaviour, IBullet {
     public string Name { get { return bulletName; } }
     public float FireRate { get; set; }
 
-    public float Kickback { get; set; }
+    public float Kickback { get { return kickback; } set { kickback = value; } }
 
     public float Power { get; set; }
 
@@ -41,7 +41,7 @@ public class BulletGrenade : MonoBehaviour, IBullet {
 
     private void OnDestroy()
     {
-        if(Shooter == null)
+        if(Shooter == null || !gameObject.scene.isLoaded)
         {
             return;
         }
@@ -53,7 +53,7 @@ public class BulletGrenade : MonoBehaviour, IBullet {
             newShrap.Enemy = Enemy;
             newShrap.Speed = 12f;
             newShrap.Direction = UnityEngine.Random.insideUnitCircle * UnityEngine.Random.Range(2f, 6f);
-            Power = power / 5;
+            newShrap.Power = power / 5;
             Destroy(temp.gameObject, 3f);
         }
     }

@@ -21,7 +21,7 @@ public class BulletPea : MonoBehaviour, IBullet
 
     public string Name { get { return bulletName; } }
     public float FireRate { get; set; }
-    public float Kickback { get; set; }
+    public float Kickback { get { return kickback; } set { kickback = value; } }
     public float Power { get; set; }
     public float Speed { get; set; }
     public float SpeedBias { get; set; }
@@ -94,6 +94,10 @@ public class BulletPea : MonoBehaviour, IBullet
 
     private void OnDestroy()
     {
+        if (Shooter == null || !gameObject.scene.isLoaded)
+        {
+            return;
+        }
         Instantiate(hitEffectParticle, transform.position, transform.rotation);
     }
 }

@@ -39,8 +39,8 @@ public class BulletShrapnel : MonoBehaviour, IBullet
     }
 
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs as the shrapnel is made, before its maker sets Power
+    void Awake()
     {
         Power = power;
     }

@@ -18,7 +18,7 @@ public class BulletSpread : MonoBehaviour, IBullet
     public string Name { get { return bulletName; } }
     public float FireRate { get; set; }
 
-    public float Kickback { get; set; }
+    public float Kickback { get { return kickback; } set { kickback = value; } }
 
     public float Power { get; set; }
 
@@ -92,7 +92,7 @@ public class BulletSpread : MonoBehaviour, IBullet
 
     private void OnDestroy()
     {
-        if(Shooter == null)
+        if(Shooter == null || !gameObject.scene.isLoaded)
         {
             return;
         }

@@ -17,7 +17,7 @@ public class BulletWave : MonoBehaviour, IBullet
     public string Name { get { return bulletName; } }
     public float FireRate { get; set; }
 
-    public float Kickback { get; set; }
+    public float Kickback { get { return kickback; } set { kickback = value; } }
 
     public float Power { get; set; }
 
@@ -86,6 +86,6 @@ public class BulletWave : MonoBehaviour, IBullet
     // Update is called once per frame
     void Update()
     {
-        transform.Translate(new Vector2((speed + SpeedBias) * Time.deltaTime, Mathf.Sin(waveOffset + Time.time * 20f) / 2));
+        transform.Translate(new Vector2((speed + SpeedBias) * Time.deltaTime, Mathf.Sin(waveOffset + Time.time * 20f) / 2 * Time.deltaTime / Time.fixedDeltaTime));
     }
 }

@@ -68,11 +68,10 @@ public class EnemyController : MonoBehaviour
             Destroy(gameObject);
         }
 
-        health -= 10;
         spriteRen.material = tinted;
 
 
-        if (startedCoroutineDamaged)
+        if (!startedCoroutineDamaged)
         {
             StartCoroutine("Damaged");
         }

@@ -6,6 +6,10 @@ public class EnemyHomerCluser : MonoBehaviour
 
     void OnDestroy()
     {
+        if (!gameObject.scene.isLoaded)
+        {
+            return;
+        }
         Debug.Log(homer);
         for (int i = 1; i < 7; i++)
         {

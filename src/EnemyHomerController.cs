@@ -53,11 +53,10 @@ public class EnemyHomerController : MonoBehaviour
             Destroy(gameObject);
         }
 
-        health -= 10;
         spriteRen.material = tinted;
 
 
-        if (startedCoroutineDamaged)
+        if (!startedCoroutineDamaged)
         {
             StartCoroutine("Damaged");
         }

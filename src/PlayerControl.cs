@@ -149,7 +149,7 @@ public class PlayerControl : MonoBehaviour
                 GamePad.SetVibration(PlayerIndex.One, 1.0f, 1.0f);
                 isVibrating = true;
                 timeToStop = Time.time + 0.1f;
-            
+                cameraShake.ShakeScreen(bulletShakeDuration, bulletShakeAmount, bulletDecreaseFactor);
         }
 
 
@@ -160,7 +160,6 @@ public class PlayerControl : MonoBehaviour
         bc.fire(direction, "Enemy", move.magnitude);
         Vector2 kickback = bc.popKickbackVelocity();
         move += kickback;
-        cameraShake.ShakeScreen(bulletShakeDuration, bulletShakeAmount, bulletDecreaseFactor);
     }
 
     private void processMoveInput()
@@ -207,12 +206,12 @@ public class PlayerControl : MonoBehaviour
 
     public void GotHit(float damage = 10)
     {
-        health -= 10;
+        health -= damage;
 
         spriteRen.material = tinted;
 
 
-        if (startedCoroutineDamaged)
+        if (!startedCoroutineDamaged)
         {
             StartCoroutine("Damaged");
         }

@@ -9,6 +9,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return 0.02f; } }
+        public static float fixedDeltaTime { get { return 0.02f; } }
         public static float time { get { return Engine.frame / 50f; } }
     }
 

@@ -45,11 +45,13 @@ namespace UnityEngine
         {
             string name = pending;
             pending = null;
-            foreach (GameObject o in scene.ToArray()) Kill(o);
+            GameObject[] old = scene.ToArray();
+            // As in the engine, what the old scene's OnDestroy makes lands in the new scene.
             scene = new List<GameObject>();
             dying.Clear();
             routines.Clear();
             touching.Clear();
+            foreach (GameObject o in old) Kill(o);
             if (Scenes.TryGetValue(name, out Action build)) build();
         }
 

@@ -41,6 +41,7 @@ namespace UnityEngine
         public readonly Transform transform = new Transform();
         internal readonly List<Component> components = new List<Component>();
         internal bool live = true;
+        readonly List<GameObject> home = Engine.scene;
 
         public GameObject(string name = "New Game Object")
         {
@@ -49,6 +50,8 @@ namespace UnityEngine
             components.Add(transform);
             Engine.scene.Add(this);
         }
+
+        public SceneManagement.Scene scene { get { return new SceneManagement.Scene(home); } }
 
         public static GameObject Find(string name) { return Engine.scene.Find(o => o.name == name); }
 

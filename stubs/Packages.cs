@@ -33,6 +33,16 @@ namespace UnityEngine.SceneManagement
             Engine.pending = sceneName;
         }
     }
+
+    // The scene an object was made in; it is no longer loaded once the next scene replaces it.
+    public struct Scene
+    {
+        readonly List<GameObject> objects;
+
+        internal Scene(List<GameObject> objects) { this.objects = objects; }
+
+        public bool isLoaded { get { return objects == Engine.scene; } }
+    }
 }
 
 namespace FMODUnity

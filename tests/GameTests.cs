@@ -99,6 +99,7 @@ public class GameTests
         Host.Play("12 AltHorizontal=1 Fire=1");
         BulletPea pea = Assert.Single(Host.All<BulletPea>());
         Assert.Equal("Player", pea.Shooter);
+        Assert.True(Player.move.x > 4);
         Assert.Contains("pad One vibration 1, 1", log.ToString());
         Transform lens = GameObject.Find("Main Camera").transform;
         Assert.NotEqual(0f, lens.localPosition.x);
@@ -156,10 +157,10 @@ public class GameTests
         Host.Play("1 SelectWave AltVertical=-1 Fire=1");
         Host.Play("2");
         Transform wave = Assert.Single(Host.All<BulletWave>()).transform;
-        float x = wave.position.x;
+        Vector3 from = wave.position;
         Host.Play("1");
-        Assert.Equal(0.18f, wave.position.y, 3);
-        Assert.NotEqual(x, wave.position.x);
+        Assert.InRange(wave.position.y - from.y, 0.06f, 0.07f);
+        Assert.NotEqual(from.x, wave.position.x);
 
         Host.Play("1 SelectSpread AltHorizontal=1 Fire=1");
         Host.Play("2");
@@ -173,6 +174,8 @@ public class GameTests
         Assert.True(Until(() => !Host.All<BulletGrenade>().Any()));
         Assert.InRange(Engine.frame - fired, 50, 52);
         Assert.Equal(10, Host.All<BulletShrapnel>().Count);
+        Host.Play("1");
+        Assert.Equal(5, Host.All<BulletShrapnel>().Count(s => Math.Abs(s.Power - 0.4f) < 0.001f));
     }
 
     [Fact]
@@ -184,10 +187,12 @@ public class GameTests
         string aim = Aim(cluster.transform.position);
         Host.Play("1 Fire=1 " + aim);
         Assert.True(Until(() => cluster.health < 50));
+        Assert.Equal(49, cluster.health);
         SpriteRenderer sprite = cluster.GetComponent<SpriteRenderer>();
         Assert.Equal("Tinted", sprite.material.name);
         Host.Play("16");
         Assert.Equal("Standard", sprite.material.name);
+        cluster.health = 1;
         Assert.True(Until(() => !Host.All<EnemyHomerCluser>().Any(), "1 Fire=1 " + aim));
         Assert.Equal(100, Player.health);
         Host.Play("1");
@@ -205,19 +210,22 @@ public class GameTests
         Assert.Equal(2.5f, Vector2.Distance(enemy.transform.position, Ship.transform.position), 3);
         Assert.True(Until(() => Player.health < 100));
         Assert.Contains("sound event:/WilhelmScreamM", log.ToString());
+        enemy.GetHit(1);
+        Assert.Equal(99, enemy.health);
     }
 
     [Fact]
     public void AHomerClusterRamsTheShipAndBurstsIntoSixHomersThatRamItToo()
     {
         Level();
+        PlayerControl player = Player;
         Assert.True(Until(() => Host.All<EnemyHomerCluser>().Any()));
         Assert.True(Until(() => !Host.All<EnemyHomerCluser>().Any()));
-        Assert.Equal(90, Player.health);
+        Assert.Equal(75, player.health);
         Assert.Contains("sound event:/WilhelmScreamM", log.ToString());
         Assert.Equal(6, Host.All<EnemyHomerController>().Count);
-        Assert.True(Until(() => !Host.All<EnemyHomerController>().Any(), "1", 100));
-        Assert.Equal(30, Player.health);
+        Assert.True(Until(() => Host.All<StartScreen>().Any(), "1", 100));
+        Assert.True(player.health <= 0);
     }
 
     [Fact]
@@ -275,9 +283,14 @@ public class GameTests
     {
         Level();
         PlayerControl player = Player;
-        Assert.True(Until(() => Host.All<StartScreen>().Any()));
-        Assert.True(player.health <= 0);
+        Assert.True(Until(() => Host.All<EnemyHomerCluser>().Any()));
+        player.GotHit(100);
+        Host.Play("2");
+        Assert.Single(Host.All<StartScreen>());
+        Assert.Equal(0, player.health);
         Assert.Contains("scene Start", log.ToString());
+        Assert.Empty(Host.All<EnemyHomerController>());
+        Assert.DoesNotContain("exception", log.ToString());
     }
 
     [Fact]
