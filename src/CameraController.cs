@@ -20,8 +20,8 @@ public class CameraController : MonoBehaviour
     void Update()
     {
         Vector2 targetPosition = target.transform.position;
-        Vector2 cameraPosistion = transform.position;
-        transform.position = Vector2.Lerp(cameraPosistion, targetPosition, lerpValue * Time.deltaTime);
+        Vector2 cameraPosition = transform.position;
+        transform.position = Vector2.Lerp(cameraPosition, targetPosition, lerpValue * Time.deltaTime);
          
     }
 }

@@ -80,9 +80,9 @@ public class PlayerControl : MonoBehaviour
 
 
 
-        GameObject Ran = GameObject.Find("_GameManager");
+        GameObject manager = GameObject.Find("_GameManager");
 
-        Ran.GetComponent<HealthManager>().setHealth(health);
+        manager.GetComponent<HealthManager>().setHealth(health);
 
 
 
