@@ -54,7 +54,7 @@ public class BulletController : MonoBehaviour
         lastBullet.Shooter = gameObject.tag;
         lastBulletTime = Time.time;
         this.direction = direction;
-        lastBullet.Direction = (new Vector2(direction.x, direction.y)).normalized;
+        lastBullet.Direction = direction.normalized;
         lastBullet.SpeedBias = speedBias;
         kickbackVelocity = lastBullet.Direction * lastBullet.Kickback;
     }

@@ -13,7 +13,7 @@ public class EnemyHomerCluser : MonoBehaviour
         Debug.Log(homer);
         for (int i = 1; i < 7; i++)
         {
-            Transform temp = Instantiate(homer, transform.position + Random.insideUnitSphere * 2, transform.rotation);
+            Instantiate(homer, transform.position + Random.insideUnitSphere * 2, transform.rotation);
         }
     }
 
